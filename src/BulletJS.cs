@@ -44,6 +44,7 @@ public class BulletJS : MonoBehaviour
             GameObject gameObject = (GameObject) Instantiate(bloodPrefab, objectHit.transform.position,
                 objectHit.transform.rotation);
             Destroy(objectHit.gameObject, 2f);
+            ((GameController) FindObjectOfType(typeof(GameController))).kill();
             // Destroy the bullet
             Destroy(this.gameObject);
             // Destroy waits until the frame ends, so the score is still added.

@@ -48,6 +48,7 @@ public class GameController : MonoBehaviour
 		isPause = false;
 		playerHealth = 1000;
 		currentHealth = 1000;
+		BestScore = PlayerPrefs.GetInt("BestScore");
 		// The health bar is sized from screen height only, so it keeps its proportions on any
 		// aspect ratio.
 		btnHealthWidth = (int)(Screen.height * 0.332f);

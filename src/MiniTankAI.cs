@@ -15,11 +15,11 @@ public class MiniTankAI : MonoBehaviour {
 	private int countBullets;
 	private bool isMachineFire;
 	
-	public PlayerRotation SPlayerRotation;
+	public PlayerFire1 SPlayerRotation;
 	
 	// Update is called once per frame
 	public virtual void Update () {
-		if(!SPlayerRotation.isPause && !(Vector3.Distance(playerForDist.position, this.transform.position) >= attackDist) && PlayerProperties.playerHealth > 0) {
+		if(!GameController.isPause && !(Vector3.Distance(playerForDist.position, this.transform.position) >= attackDist) && PlayerProperties.playerHealth > 0) {
 			// Target
 			Vector3 pointY = GameObject.Find("Player").transform.position;
 			

@@ -8,7 +8,7 @@ public class PlayerHealthBox : MonoBehaviour {
 	
 	}
 
-	public void onTriggerEnter(Collider collision)
+	public void OnTriggerEnter(Collider collision)
 	{		
 		print("object colliding is:      "+collision.gameObject.tag	)	;
 		// Untagged colliders also consume the pickup.

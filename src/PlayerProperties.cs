@@ -24,8 +24,6 @@ public class PlayerProperties : MonoBehaviour
 		playerAmmos = 30;
 		playerArmorPower = 0;
 		playerGernadesHave = 0;
-		// Start and resetPlayerProperties set different health values, so a reset player does not
-		// begin with the starting health.
 		playerHealth = 10000;
 		
 	}
@@ -64,7 +62,7 @@ public class PlayerProperties : MonoBehaviour
 		playerAmmos = 30;
 		playerArmorPower = 0;
 		playerGernadesHave = 0;
-		playerHealth = 100000;
+		playerHealth = 10000;
 	}
 	
 	virtual public void savePlayerProperties()

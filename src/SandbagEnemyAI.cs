@@ -37,7 +37,7 @@ public class SandbagEnemyAI : MonoBehaviour
     [NonSerialized]
     public static int enemyActivationDistance = 50;
     // bullet end here
-    public  PlayerRotation SPlayerRotation;
+    public  PlayerFire1 SPlayerRotation;
     public AudioClip zombieFootStep;
     public AudioClip zombieAttack1;
     public AudioClip zombieAttack2;
@@ -93,7 +93,7 @@ public class SandbagEnemyAI : MonoBehaviour
 
         // While paused every clip is stopped and the body is frozen in place and rotation; nothing
         // else runs until the pause flag clears.
-        if (PlayerFire.isPause)
+        if (GameController.isPause)
         {
             model.GetComponent<Animation>().Stop();
             GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezePosition;

@@ -33,7 +33,7 @@ public class SniperEnemyAI : MonoBehaviour
     private int stopMiniTankFireing;
     private int countBullets = 0;
     private bool isMachineFire = false;
-    public  PlayerRotation SPlayerRotation;
+    public  PlayerFire1 SPlayerRotation;
     public AudioClip zombieFootStep;
     public AudioClip zombieAttack1;
     public AudioClip zombieAttack2;
@@ -102,9 +102,7 @@ public class SniperEnemyAI : MonoBehaviour
             if ((model.transform.GetComponent<Animation>().IsPlaying(dyingOnBackAnim.name) ==false) || (model.transform.GetComponent<Animation>().IsPlaying(dyingOnBeltAnim.name) ==false))
                 GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezeRotationX;
 
-            // Both operands test the same belt clip, so dying on the back does not freeze the body
-            // here.
-            if ((model.transform.GetComponent<Animation>().IsPlaying(dyingOnBeltAnim.name)) || (model.transform.GetComponent<Animation>().IsPlaying(dyingOnBeltAnim.name)))
+            if ((model.transform.GetComponent<Animation>().IsPlaying(dyingOnBackAnim.name)) || (model.transform.GetComponent<Animation>().IsPlaying(dyingOnBeltAnim.name)))
             {
                 GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezePosition;
                 MIniTanksBulletCollision.isDrawBloodTexture = false;

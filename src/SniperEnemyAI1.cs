@@ -29,7 +29,7 @@ public class SniperEnemyAI1 : MonoBehaviour
 	private int stopMiniTankFireing;
 	private int countBullets;
 	private bool isMachineFire;
-	public PlayerRotation SPlayerRotation;
+	public PlayerFire1 SPlayerRotation;
 	public AudioClip zombieFootStep;
 	public AudioClip zombieAttack1;
 	public AudioClip zombieAttack2;
@@ -89,7 +89,7 @@ public class SniperEnemyAI1 : MonoBehaviour
 
 		// Pause takes priority over every other branch, stopping all clips and freezing the body
 		// in place.
-		if(PlayerFire.isPause)
+		if(GameController.isPause)
 		{
 			model.GetComponent<Animation>().Stop();
 			GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;

@@ -29,7 +29,7 @@ public class SniperLayingEnemyAI : MonoBehaviour
 	private int stopMiniTankFireing;
 	private int countBullets;
 	private bool isMachineFire;
-	public PlayerRotation SPlayerRotation;
+	public PlayerFire1 SPlayerRotation;
 	public GameObject damageGO;
 	public AudioClip zombieFootStep;
 	public AudioClip zombieAttack1;
@@ -80,7 +80,7 @@ public class SniperLayingEnemyAI : MonoBehaviour
 	}
 	void Update()
 	{
-		if(PlayerFire.isPause)
+		if(GameController.isPause)
 		{
 			model.GetComponent<Animation>().Stop();
 			GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;

@@ -47,10 +47,9 @@ public class SoldierAI1 : MonoBehaviour
     }
     public virtual void Update()
     {
-        // Attack range is a fixed 20 units measured from the model, not attackDist. Inside it the
-        // soldier attacks every frame and its rigidbody is frozen. Outside it walking speed comes
-        // back from tempspeed.
-        if (Vector3.Distance(model.position, player.position) <= 20)
+        // Attack range is attackDist measured from the model. Inside it the soldier attacks every
+        // frame and its rigidbody is frozen. Outside it walking speed comes back from tempspeed.
+        if (Vector3.Distance(model.position, player.position) <= attackDist)
         {
             print("here");
             target = GameObject.Find("Player").transform;

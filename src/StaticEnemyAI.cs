@@ -92,7 +92,7 @@ public class StaticEnemyAI : MonoBehaviour
 			GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ;
 			model.GetComponent<Animation>().Stop();
 		}
-		else if (PlayerFire.isPause)
+		else if (GameController.isPause)
 		{
 			model.GetComponent<Animation>().Stop();
 			GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ;

@@ -75,7 +75,7 @@ public class StaticEnemyAI1 : MonoBehaviour {
 	private int stopMiniTankFireing = 0;
 	private int countBullets = 0;
 	bool isMachineFire = false;
-	public PlayerRotation SPlayerRotation;
+	public PlayerFire1 SPlayerRotation;
 	float damage = 0.5f;
 
 

@@ -96,7 +96,7 @@ public class StaticEnemyAI2 : MonoBehaviour
 			GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
 			model.GetComponent<Animation>().Stop();
 		}
-		else if(PlayerFire.isPause)
+		else if(GameController.isPause)
 		{
 			model.GetComponent<Animation>().Stop();
 			GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;

@@ -97,7 +97,7 @@ public class StaticSandbagEnemyAI : MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
-		if(PlayerFire.isPause)
+		if(GameController.isPause)
 		{
 			model.GetComponent<Animation>().Stop();
 			GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;

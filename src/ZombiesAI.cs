@@ -58,7 +58,7 @@ public class ZombiesAI : MonoBehaviour
 	/// </summary>
 	public void Update()
 	{
-		if(PlayerFire.isPause)
+		if(GameController.isPause)
 		{			
 			model.GetComponent<Animation>().Stop();		
 			GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class PlayerFire1 : MonoBehaviour
+{
+	public int SelWeapon;
+}
