@@ -31,8 +31,9 @@ public static class Program
 						host.Step(int.Parse(words[1]));
 						break;
 					case "click":
+						// Pressed in one frame, released in the next; the third shows what it did.
 						host.Click(float.Parse(words[1]), float.Parse(words[2]));
-						host.Step(2);
+						host.Step(3);
 						break;
 					case "key":
 						host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));

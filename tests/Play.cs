@@ -66,12 +66,12 @@ public abstract class Play : IDisposable
 
 	protected Drawn Shown(string what) => host.drawn.FirstOrDefault(d => d.what == what);
 
-	/// <summary>Clicks the middle of the button that the last frame showed.</summary>
+	/// <summary>Clicks the middle of the button that the last frame showed, and runs the frame that shows what it did.</summary>
 	protected void Click(string button)
 	{
 		Rect r = Shown(button).rect;
 		host.Click(r.x + r.width / 2, r.y + r.height / 2);
-		host.Step(2);
+		host.Step(3);
 	}
 
 	protected void Seconds(float seconds) => host.Step((int)Math.Round(seconds / Host.FrameTime));
