@@ -39,7 +39,7 @@ public static class Scenes
 		return o;
 	}
 
-	static void Level()
+	public static void Level()
 	{
 		Transform player = Body("Player", "Player1", Vector3.zero, 0.5f, 2).transform;
 		new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
