@@ -46,8 +46,8 @@ public class StaticEnemyAI2 : MonoBehaviour
 	[System.NonSerialized]
 	public static bool isZombieHitPlayer=false;
 	/// <summary>
-	/// Static and shared across enemies. It is set only when the ray hits a collider tagged
-	/// "Player1", and cleared by ForDrawingBloodTexture.
+	/// Static and shared across enemies, and cleared by ForDrawingBloodTexture. A hit on "Player1"
+	/// raises StaticEnemyAI's flag, the one that GameController draws.
 	/// </summary>
 	public static bool isDrawBloodTexture=false;
 	
@@ -232,7 +232,7 @@ public class StaticEnemyAI2 : MonoBehaviour
 			{
 				if(hit.collider.tag == "Player1")
 				{
-					isDrawBloodTexture = true;
+					StaticEnemyAI.isDrawBloodTexture = true;
 					
 					//For player health
 					GameController.playerHealth -= 0.5f;

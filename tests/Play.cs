@@ -34,6 +34,8 @@ public abstract class Play : IDisposable
 		Console.SetError(log);
 		Restart();
 		GameController.isPause = false;
+		GameController.playerHealth = 1000;
+		PlayerProperties.playerHealth = 10000;
 		StaticEnemyAI.isDrawBloodTexture = false;
 		MIniTanksBulletCollision.isDrawBloodTexture = false;
 		SniperEnemyAI.enemiesStop = false;
