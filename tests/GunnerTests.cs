@@ -9,7 +9,6 @@ public class GunnerTests : Play
 	[Fact]
 	public void Job11_GunnersFireBurstsOf15ThenPause()
 	{
-		PlayerProperties.playerHealth = 10000;
 		var gunners = new Func<Transform, MonoBehaviour>[]
 		{
 			p => Enemy<StaticEnemyAI1>(new Vector3(0, 0, 3), p),
@@ -41,7 +40,6 @@ public class GunnerTests : Play
 	[Fact]
 	public void Job14_SniperFiresInItsBandAimsWhenCloserAndStartOldCameraClearsTheFlags()
 	{
-		GameController.playerHealth = 1000;
 		Transform player = null;
 		SniperEnemyAI sniper = null;
 		Scene("Sniper", () =>
@@ -134,7 +132,6 @@ public class GunnerTests : Play
 	[Fact]
 	public void SniperFiresOnlyBetweenOutRangeAndActivationDistance()
 	{
-		GameController.playerHealth = 1000;
 		SniperEnemyAI sniper = null;
 		Scene("Sniper", () =>
 		{

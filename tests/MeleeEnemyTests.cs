@@ -9,7 +9,6 @@ public class MeleeEnemyTests : Play
 	[Fact]
 	public void Job9_ZombieTurnsToThePlayerWalksAtItAndBites()
 	{
-		PlayerProperties.playerHealth = 10000;
 		Transform player = null;
 		ZombiesAI zombie = null, asleep = null;
 		Scene("Zombie", () =>
@@ -89,8 +88,6 @@ public class MeleeEnemyTests : Play
 	[Fact]
 	public void EnemiesIdleOnceThePlayerIsDeadAndStayStillWhilePaused()
 	{
-		PlayerProperties.playerHealth = 10000;
-		GameController.playerHealth = 1000;
 		ZombiesAI zombie = null;
 		StaticEnemyAI2 melee = null;
 		Scene("Still", () =>
