@@ -45,6 +45,8 @@ public class BulletJS : MonoBehaviour
                 objectHit.transform.rotation);
             Destroy(objectHit.gameObject, 2f);
             ((GameController) FindObjectOfType(typeof(GameController))).kill();
+            // No longer counted or scored while it falls.
+            objectHit.tag = "Untagged";
             // Destroy the bullet
             Destroy(this.gameObject);
             // Destroy waits until the frame ends, so the score is still added.

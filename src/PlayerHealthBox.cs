@@ -17,7 +17,7 @@ public class PlayerHealthBox : MonoBehaviour {
 			gameObject.SetActive(false);
 			print("Health increased");
 			// Health is set outright rather than added, so several pickups do not stack.
-			PlayerProperties.playerHealth = 999.9999f;				
+			PlayerProperties.playerHealth = 10000;				
 		}
 	}
 }

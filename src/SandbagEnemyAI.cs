@@ -164,7 +164,7 @@ public class SandbagEnemyAI : MonoBehaviour
                             if ((model.GetComponent<Animation>().IsPlaying("Daying_on_belt")) || (model.GetComponent<Animation>().IsPlaying("Daying_on_back")) || (model.GetComponent<Animation>().IsPlaying("MG_Die_on_back")) || (model.GetComponent<Animation>().IsPlaying("MG_Die_on_back")) )
                                 model.GetComponent<Animation>().Stop(attackAnim.name);
             
-                          
+                            else
                                 Attack();
 
 
@@ -201,8 +201,8 @@ public class SandbagEnemyAI : MonoBehaviour
 
 
         }
-        // Bullets are fired before this check, so firing continues even while a dying or hit clip
-        // is playing.
+        // Bullets are fired before this check, so firing continues while a hit clip plays; Update
+        // does not call Attack while a dying clip plays.
         if ((model.GetComponent<Animation>().IsPlaying("Daying_on_belt")) || (model.GetComponent<Animation>().IsPlaying("Daying_on_back")) || (model.GetComponent<Animation>().IsPlaying("hit1")))
             return;
         model.GetComponent<Animation>().Play(attackAnim.name);
@@ -278,8 +278,8 @@ public class SandbagEnemyAI : MonoBehaviour
             isMachineFire = true;
             Transform bulletClone =  UnityEngine.Object.Instantiate(bullet, bulletPosition.position, bulletPosition.rotation) as Transform;
             // Local velocity (-4, 0, 110) turned to world space: mostly forward, slightly to the
-            // left of this object.
-            bulletClone.GetComponent<Rigidbody>().velocity = transform.TransformDirection(new Vector3(-4, 0, bulletSpeed + 100));
+            // left of the model that aims at the player.
+            bulletClone.GetComponent<Rigidbody>().velocity = model.TransformDirection(new Vector3(-4, 0, bulletSpeed + 100));
             // Keeps the new bullet from colliding with the enemy that fired it.
             Physics.IgnoreCollision(bulletClone.GetComponent<Collider>(), GetComponent<Collider>(), true);
             UnityEngine.Object.Destroy(bulletClone.gameObject, 2.5f);

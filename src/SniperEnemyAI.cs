@@ -99,7 +99,7 @@ public class SniperEnemyAI : MonoBehaviour
         if(Vector3.Distance(playerForDist.position, enemyForDist.position) <= enemyActivationDistance && Vector3.Distance(playerForDist.position, enemyForDist.position) > sniperOutRange) ///sniper fire 
         {
             print("first if");
-            if ((model.transform.GetComponent<Animation>().IsPlaying(dyingOnBackAnim.name) ==false) || (model.transform.GetComponent<Animation>().IsPlaying(dyingOnBeltAnim.name) ==false))
+            if ((model.transform.GetComponent<Animation>().IsPlaying(dyingOnBackAnim.name) ==false) && (model.transform.GetComponent<Animation>().IsPlaying(dyingOnBeltAnim.name) ==false))
                 GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezeRotationX;
 
             if ((model.transform.GetComponent<Animation>().IsPlaying(dyingOnBackAnim.name)) || (model.transform.GetComponent<Animation>().IsPlaying(dyingOnBeltAnim.name)))
@@ -120,7 +120,7 @@ public class SniperEnemyAI : MonoBehaviour
             {
                 print("second if");
                 localSpeed = 0;
-                if (((model.GetComponent<Animation>().IsPlaying("Daying_on_belt") ==false) || (model.GetComponent<Animation>().IsPlaying("Daying_on_back") ==false)))
+                if (((model.GetComponent<Animation>().IsPlaying("Daying_on_belt") ==false) && (model.GetComponent<Animation>().IsPlaying("Daying_on_back") ==false)))
                     Attack();
 
 
@@ -187,8 +187,12 @@ public class SniperEnemyAI : MonoBehaviour
             // whatever it hits first blocks the shot.
             if (Physics.Raycast(transform.position + new Vector3(0, 0.5f, 0), dir, out hit1))
             {
-                if (hit1.collider.tag == "Player1")
+                // One shot every fireRate seconds, whatever the frame rate.
+                if (hit1.collider.tag == "Player1" && Time.time > nextFire)
+                {
                     GameController.playerHealth -= 0.3f;
+                    nextFire = Time.time + fireRate;
+                }
                 // Set on any hit at all, whether or not the player was struck.
                 isZombieHitPlayer = true;
 

@@ -122,7 +122,7 @@ public class SniperEnemyAI1 : MonoBehaviour
 			else if(Vector3.Distance(_me.position, player.position) <= attackDist)
 			{
 				localSpeed = 0;
-				if(!model.GetComponent<Animation>().IsPlaying("Daying_on_belt") || !model.GetComponent<Animation>().IsPlaying("Daying_on_back"))
+				if(!model.GetComponent<Animation>().IsPlaying("Daying_on_belt") && !model.GetComponent<Animation>().IsPlaying("Daying_on_back"))
 				Attack();
 				
 				// Freezing after Attack keeps the sniper anchored while it turns only its model
@@ -169,9 +169,9 @@ public class SniperEnemyAI1 : MonoBehaviour
 		return;		
 
 		model.GetComponent<Animation>().Play(attackAnim.name);
-		// Each call schedules another Spark, and each Spark reschedules itself, so flash calls
-		// accumulate while attacking.
-		Invoke("Spark", 0.5f);
+		// Spark reschedules itself, so only the first attack frame starts it.
+		if(!IsInvoking("Spark"))
+			Invoke("Spark", 0.5f);
 		// stopMiniTankFireing holds the whole second when the current burst pause ends.
 		if(Time.time > stopMiniTankFireing)
 		Invoke("BulletFire", 0);
@@ -254,9 +254,9 @@ public class SniperEnemyAI1 : MonoBehaviour
 			isMachineFire=true;
 			Transform bulletFire = Instantiate(bullet, bulletPosition.position, bulletPosition.rotation) as Transform;
 
-			// Velocity in local space: 110 forward and 37 down, rotated by the enemy root rather
-			// than the muzzle.
-			bulletFire.GetComponent<Rigidbody>().velocity = transform.TransformDirection( new Vector3(0, -37, bulletSpeed+100)  ); 
+			// Velocity in local space: 110 forward and 37 down, rotated by the model that aims at
+			// the player.
+			bulletFire.GetComponent<Rigidbody>().velocity = model.TransformDirection( new Vector3(0, -37, bulletSpeed+100)  ); 
 			
 			// Stops the new bullet from hitting the enemy that fired it.
 			Physics.IgnoreCollision(bulletFire.GetComponent<Collider>(), GetComponent<Collider>()); 

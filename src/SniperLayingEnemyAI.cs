@@ -144,7 +144,8 @@ public class SniperLayingEnemyAI : MonoBehaviour
 		return;		
 		
 		model.GetComponent<Animation>().Play(attackAnim.name);
-		Invoke("Spark", 0.5f);
+		if(!IsInvoking("Spark"))
+			Invoke("Spark", 0.5f);
 		// Stopping the ready pose lets the attack clip play on its own.
 		if(model.GetComponent<Animation>().IsPlaying(fireReadyAnim.name))
 		model.GetComponent<Animation>().Stop(fireReadyAnim.name);
@@ -262,7 +263,7 @@ public class SniperLayingEnemyAI : MonoBehaviour
 
 			// Slightly steeper than the standing sniper: 38 units per second down against 110
 			// forward.
-			bulletFire.GetComponent<Rigidbody>().velocity = transform.TransformDirection( new Vector3(0, -38, bulletSpeed+100)  ); 
+			bulletFire.GetComponent<Rigidbody>().velocity = model.TransformDirection( new Vector3(0, -38, bulletSpeed+100)  ); 
 			
 			Physics.IgnoreCollision(bulletFire.GetComponent<Collider>(), GetComponent<Collider>()); 
 			Destroy(bulletFire.gameObject, 2.5f);

@@ -84,7 +84,8 @@ public class SoldierAI : MonoBehaviour
 			}
 		} else {
 
-			agent.SetDestination (targetPoint.position);
+			if (agent.enabled)
+				agent.SetDestination (targetPoint.position);
 			model.GetComponent<Animation>().Play(moveAnim.name);
 			model.GetComponent<Animation>().CrossFade(moveAnim.name, 0.2f);
 			model.GetComponent<Animation>().Stop(attackAnim.name);

@@ -73,8 +73,9 @@ public class StairSoldierAI : MonoBehaviour {
 				// Keeps only the yaw so the soldier never tilts up or down toward the target.
 				model.eulerAngles = new Vector3(0, model.eulerAngles.y, 0);
 				
-				// Moves along the model's negative local Y axis, scaled by localSpeed per second.
-				Vector3 direction = model.TransformDirection(0, -localSpeed, 0);
+				// Climbs along the model's local Y axis, which stays world up as the model only yaws,
+				// scaled by localSpeed per second.
+				Vector3 direction = model.TransformDirection(0, localSpeed, 0);
 				
 				GetComponent<Rigidbody>().MovePosition (new Vector3 (GetComponent<Rigidbody>().position.x,GetComponent<Rigidbody>().position.y,GetComponent<Rigidbody>().position.z) + direction * Time.deltaTime);
 			}

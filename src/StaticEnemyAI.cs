@@ -202,8 +202,8 @@ public class StaticEnemyAI : MonoBehaviour
 			Invoke("ZombieHitPlayer", 1.2f);
 		}
 
-		// Damage is applied on every frame the attack clip plays and the ray hits "Player1". At
-		// 0.5 per frame and 60 fps, that is 30 health per second.
+		// Damage is applied while the attack clip plays and the ray hits "Player1": 0.5 a hit, one
+		// hit every fireRate seconds, whatever the frame rate.
 		if (model.GetComponent<Animation>().IsPlaying(attackAnim.name))
 		{
 			Vector3 dir = player.position - transform.position;
@@ -211,10 +211,11 @@ public class StaticEnemyAI : MonoBehaviour
 
 			if (Physics.Raycast(transform.position + new Vector3(0, 0.5f, 0), dir, out hit))
 			{
-				if (hit.collider.tag == "Player1")
+				if (hit.collider.tag == "Player1" && Time.time > nextFire)
 				{
 					isDrawBloodTexture = true;
 					GameController.playerHealth -= 0.5f;
+					nextFire = Time.time + fireRate;
 				}
 				// This is set for any collider the ray hits, not only the player.
 				isZombieHitPlayer = true;

@@ -197,8 +197,10 @@ public class StaticEnemyAI1 : MonoBehaviour {
 	
 		model.GetComponent<Animation>().Play(attackAnim.name);
 		
-		// Spark schedules itself again every 25 seconds once it has been invoked.
-		Invoke ("Spark",0.5f);
+		// Spark schedules itself again every 25 seconds once it has been invoked, so only the first
+		// attack frame starts it.
+		if (!IsInvoking("Spark"))
+			Invoke ("Spark",0.5f);
 		
 		gameObject.GetComponent<Rigidbody>().useGravity = true;
 		model.GetComponent<Animation>()[attackAnim.name].layer = 1;
@@ -288,7 +290,7 @@ public class StaticEnemyAI1 : MonoBehaviour {
 			
 			// Get the Rigidbody component in the instantiated projectile, and then add a force to it o that it moves forward with the speed we set publically in the Inspector.
 			
-			bulletHandle.GetComponent<Rigidbody>().velocity = transform.TransformDirection(new Vector3(-4,0,bulletSpeed + 100));
+			bulletHandle.GetComponent<Rigidbody>().velocity = model.TransformDirection(new Vector3(-4,0,bulletSpeed + 100));
 			// The bullet must not collide with the enemy that fires it.
 			Physics.IgnoreCollision(bulletHandle.GetComponent<Collider>(), GetComponent<Collider>(), true);
 			Destroy(bulletHandle.gameObject, 2.5f);	

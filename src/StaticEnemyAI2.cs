@@ -183,8 +183,8 @@ public class StaticEnemyAI2 : MonoBehaviour
 	 
 	/// <summary>
 	/// Plays the attack, faces the player and casts a ray from half a unit above the pivot toward
-	/// the player. Each frame the ray hits a "Player1" collider removes 0.5 health, so about 30
-	/// health per second at 60 fps.
+	/// the player. Each hit on a "Player1" collider removes 0.5 health, one hit every fireRate
+	/// seconds, whatever the frame rate.
 	/// </summary>
 	public virtual void Attack()
 	{
@@ -230,12 +230,13 @@ public class StaticEnemyAI2 : MonoBehaviour
 			Vector3 targetDirection = player.position - transform.position;
 			if(Physics.Raycast(transform.position + new Vector3(0,0.5f,0), targetDirection, out hit))
 			{
-				if(hit.collider.tag == "Player1")
+				if(hit.collider.tag == "Player1" && Time.time > nextFire)
 				{
 					StaticEnemyAI.isDrawBloodTexture = true;
 					
 					//For player health
 					GameController.playerHealth -= 0.5f;
+					nextFire = Time.time + fireRate;
 				}
 				
 				// Set on any ray hit, even a wall, not only a collider tagged as the player.

@@ -70,6 +70,8 @@ public class StaticSandbagEnemyAI : MonoBehaviour
 	public PlayerProperties PlayerPropertiesVar;
 	
 	float damage = 0.5f;
+	float nextFire = 0.0f;
+	float fireRate = 0.2f;
 	
 	// Use this for initialization
 	public virtual void Start () 
@@ -178,8 +180,9 @@ public class StaticSandbagEnemyAI : MonoBehaviour
 		//Attack
 		model.GetComponent<Animation>().Play(attackAnim.name);
 		
-		// Called on every attack frame, so each frame schedules another Spark half a second later.
-		Invoke("Spark", 0.5f);
+		// Called on every attack frame; Spark reschedules itself, so only the first one starts it.
+		if(!IsInvoking("Spark"))
+			Invoke("Spark", 0.5f);
 		
 		model.GetComponent<Animation>()[attackAnim.name].layer = 1;
 		
@@ -201,12 +204,13 @@ public class StaticSandbagEnemyAI : MonoBehaviour
 			Vector3 targetDirection = player.position - transform.position;
 			if(Physics.Raycast(transform.position + new Vector3(0,0.5f,0), targetDirection, out hit))
 			{
-				// Either tag counts as the player. Each such frame removes 0.4 health, so about 24
-				// per second at 60 fps.
-				if(hit.collider.tag == "Player" || hit.collider.tag == "MainCamera")
+				// Either tag counts as the player. Each hit removes 0.4 health, one hit every fireRate
+				// seconds, whatever the frame rate.
+				if((hit.collider.tag == "Player" || hit.collider.tag == "MainCamera") && Time.time > nextFire)
 				{
 					//For player health
 					PlayerProperties.playerHealth -= 0.4f;
+					nextFire = Time.time + fireRate;
 				}
 				
 				// Set on any ray hit, even on scenery.

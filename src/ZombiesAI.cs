@@ -34,6 +34,8 @@ public class ZombiesAI : MonoBehaviour
 
 	public PlayerProperties PlayerPropertiesVar;
     float damage = 0.5f;   
+	float nextFire = 0.0f;
+	float fireRate = 0.2f;
 
     public void Start()
 	{
@@ -148,12 +150,11 @@ public class ZombiesAI : MonoBehaviour
 							
 					if(Physics.Raycast(transform.position, direction, out hitInfo))
 					{							
-							if(hitInfo.collider.tag == "Player" || hitInfo.collider.tag == "MainCamera")
+							if((hitInfo.collider.tag == "Player" || hitInfo.collider.tag == "MainCamera") && Time.time > nextFire)
 							{								
-								// Applied on every Update frame while the ray reaches the player,
-								// so the loss scales with frame rate: 2.5 per frame is 150 per
-								// second at 60 fps.
+								// One bite every fireRate seconds, whatever the frame rate.
 								PlayerProperties.playerHealth -=2.5f;
+								nextFire = Time.time + fireRate;
 							}							
 							if(ranAttack == 0)
 							{								

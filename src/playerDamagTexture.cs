@@ -28,6 +28,9 @@ public class playerDamagTexture : MonoBehaviour
             {      
                 time -= Time.deltaTime; // i.e time = time - Time.deltaTime
             }
+        // While the player is under fire the texture shows again and fades over a second
+        else if(MIniTanksBulletCollision.isDrawBloodTexture)
+            time = 1;
         // Setting the colour value
         alpha = time;
     }

@@ -52,6 +52,7 @@ public class GunnerTests : Play
 		Seconds(1);
 		Assert.True(Playing(sniper, "attackAnim"));
 		Assert.True(GameController.playerHealth < 1000);
+		OneHitAFifthOfASecond(() => GameController.playerHealth, 0.3f);
 
 		player.position = new Vector3(0, 0, 7);
 		host.Step();
@@ -104,7 +105,7 @@ public class GunnerTests : Play
 		Assert.True(Playing(shooter, "attackAnim"));
 		Assert.Equal(1, Shot.fired);
 
-		// The player above: the climb (along -Y) leaves it, and the run to player2 never comes back within attackDist of it.
+		// The player above: the climb rises past it and out of attackDist, and the run to player2 never comes back within attackDist of it.
 		Shot.fired = 0;
 		StairSoldierAI climber = null;
 		Scene("StairSoldierAI", () =>
@@ -113,17 +114,17 @@ public class GunnerTests : Play
 			climber.attackDist = 3;
 			climber.runDistance = 4;
 			climber.player2 = new GameObject("player2").transform;
-			climber.player2.position = new Vector3(0, -3.04f, 15);
+			climber.player2.position = new Vector3(0, 3.04f, 15);
 		});
 		Seconds(0.1f);
 		Assert.True(climber.climbUp);
-		Assert.True(climber.transform.position.y < -2.2f);
-		Seconds(1);
+		Assert.True(climber.transform.position.y > -1.8f);
+		Seconds(1.5f);
 		Assert.False(climber.climbUp);
 		Assert.True(Playing(climber, "runAnim"));
 		Assert.True(climber.transform.position.z > 1);
 		Assert.Equal(0, Shot.fired);
-		Seconds(2.3f);
+		Seconds(2.6f);
 		Assert.True(Playing(climber, "attackAnim"));
 		Assert.True(Shot.fired > 0);
 		Assert.InRange(Vector3.Distance(climber.transform.position, climber.player2.position), 3, 4);
@@ -153,6 +154,61 @@ public class GunnerTests : Play
 		sniper.GetComponent<Animation>().Play("dyingOnBackAnim");
 		host.Step();
 		Assert.True(body.constraints.HasFlag(RigidbodyConstraints.FreezePosition));
+	}
+
+	[Fact]
+	public void DyingGunnersNeitherShootNorStrike()
+	{
+		var gunners = new Func<Transform, MonoBehaviour>[]
+		{
+			p => Enemy<SniperEnemyAI>(new Vector3(0, 0, 3), p),
+			p => Enemy<SniperEnemyAI1>(new Vector3(0, 0, 3), p),
+			p => Enemy<SandbagEnemyAI>(new Vector3(0, 0, 3), p),
+		};
+		foreach (var gunner in gunners)
+		{
+			Scene("Dying", () =>
+			{
+				new GameObject("PLAYER");
+				Animation clips = gunner(Player("Player", "Player1", Vector3.zero)).GetComponent<Animation>();
+				clips["Daying_on_belt"].wrapMode = WrapMode.Loop;
+				clips.Play("Daying_on_belt");
+			});
+			Seconds(1);
+			Assert.Equal(0, Shot.fired);
+			Assert.Equal(1000, GameController.playerHealth);
+		}
+	}
+
+	[Fact]
+	public void GunnersFireAlongTheModelThatAimsAtThePlayer()
+	{
+		Scene("Aim", () =>
+		{
+			SniperEnemyAI1 sniper = Enemy<SniperEnemyAI1>(new Vector3(3, 0, 0), Player("Player", "Player1", Vector3.zero));
+			sniper.model = new GameObject("Model").AddComponent<Animation>().transform;
+			sniper.model.position = sniper.transform.position;
+		});
+		Seconds(0.1f);
+		Assert.True(GameObject.Find("EnemyBullet(Clone)").GetComponent<Rigidbody>().velocity.x < -1);
+	}
+
+	[Fact]
+	public void AnAttackStartsOneSparkNotOneAFrame()
+	{
+		var gunners = new Func<Transform, MonoBehaviour>[]
+		{
+			p => Enemy<StaticEnemyAI1>(new Vector3(0, 0, 3), p),
+			p => Enemy<StaticSandbagEnemyAI>(new Vector3(0, 0, 3), p),
+		};
+		foreach (var gunner in gunners)
+		{
+			MonoBehaviour enemy = null;
+			Scene("Spark", () => enemy = gunner(Player("Player", "Player", Vector3.zero)));
+			Seconds(1.5f);
+			Assert.True(Playing(enemy, "attackAnim"));
+			Assert.Null(GameObject.Find("flame(Clone)"));
+		}
 	}
 
 	/// <summary>A soldier with the objects that the soldiers look up by name, its flame prefab counting the flames it spawns.</summary>

@@ -146,6 +146,17 @@ public class LevelTests : Play
 	}
 
 	[Fact]
+	public void TheLastTwoEnemiesShotWithinTwoSecondsCompleteTheLevel()
+	{
+		Load(1);
+		Fire(20);
+		GameObject.Find("Enemy1").transform.position = new Vector3(5, 0, 20);
+		Fire(40);
+		Assert.Equal(4, GameController.Score);
+		Assert.NotNull(Shown("Level_CompleteHeader"));
+	}
+
+	[Fact]
 	public void ABulletThatTouchesNoEnemyScoresNothingAndIsRemoved()
 	{
 		Load(1);

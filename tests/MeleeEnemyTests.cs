@@ -27,6 +27,7 @@ public class MeleeEnemyTests : Play
 		Assert.True(zombie.transform.position.magnitude <= zombie.attackDist);
 		Assert.True(Playing(zombie, "attackAnim"));
 		Assert.True(PlayerProperties.playerHealth < 10000);
+		OneHitAFifthOfASecond(() => PlayerProperties.playerHealth, 2.5f);
 		Assert.Equal(new Vector3(0, 0, -40).ToString(), asleep.transform.position.ToString());
 		Assert.False(Playing(asleep, "moveAnim"));
 	}
@@ -52,6 +53,8 @@ public class MeleeEnemyTests : Play
 		Assert.NotNull(Shown("Blood"));
 		Seconds(0.12f);
 		Assert.Null(Shown("Blood"));
+		player.position = Vector3.zero;
+		OneHitAFifthOfASecond(() => GameController.playerHealth, 0.5f);
 
 		StaticEnemyAI.isDrawBloodTexture = false;
 		StaticEnemyAI2 second = null;
@@ -63,6 +66,7 @@ public class MeleeEnemyTests : Play
 		Seconds(1.5f);
 		Assert.True(Playing(second, "attackAnim"));
 		Assert.True(GameController.playerHealth < 1000);
+		OneHitAFifthOfASecond(() => GameController.playerHealth, 0.5f);
 		Assert.True(StaticEnemyAI.isDrawBloodTexture);
 	}
 
@@ -79,10 +83,8 @@ public class MeleeEnemyTests : Play
 
 		Seconds(1.5f);
 		Assert.True(Playing(enemy, "attackAnim"));
-		float health = PlayerProperties.playerHealth;
-		Assert.True(health < 100);
-		host.Step();
-		Assert.Equal(0.4, health - PlayerProperties.playerHealth, 3);
+		Assert.True(PlayerProperties.playerHealth < 100);
+		OneHitAFifthOfASecond(() => PlayerProperties.playerHealth, 0.4f);
 	}
 
 	[Fact]

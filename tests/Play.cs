@@ -124,5 +124,18 @@ public abstract class Play : IDisposable
 		return bullet;
 	}
 
+	/// <summary>Waits for the player's next hit, then checks that the one after it comes a fifth of a second later and takes hit.</summary>
+	protected void OneHitAFifthOfASecond(Func<float> health, float hit)
+	{
+		float before = health();
+		for (int i = 0; i < 300 && health() == before; i++)
+			host.Step();
+		before = health();
+		host.Step(9);
+		Assert.Equal(before, health());
+		host.Step(2);
+		Assert.Equal(hit, before - health(), 2);
+	}
+
 	protected static bool Playing(Component ai, string clip) => ai.GetComponent<Animation>().IsPlaying(clip);
 }

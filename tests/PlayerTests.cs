@@ -53,13 +53,14 @@ public class PlayerTests : Play
 		Seconds(0.4f);
 		Assert.True(MIniTanksBulletCollision.isDrawBloodTexture);
 		Assert.Equal(new Rect(0, 0, 800, 480).ToString(), Shown("damage").rect.ToString());
+		Assert.True(Shown("damage").color.a > 0);
 	}
 
 	[Fact]
 	public void Job17_PlayerTouchingTheHealthBoxRestoresHealthAndHidesTheBox()
 	{
 		WalkIntoHealthBox("Player");
-		Assert.Equal(999.9999f, PlayerProperties.playerHealth);
+		Assert.Equal(10000, PlayerProperties.playerHealth);
 		Assert.Null(GameObject.Find("HealthBox"));
 	}
 

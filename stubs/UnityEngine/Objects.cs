@@ -145,6 +145,8 @@ namespace UnityEngine
 			Host.current.invokes.Add(new Host.Call { target = this, method = methodName, due = Time.elapsed + time, order = Host.current.invokeCount++ });
 		}
 
+		public bool IsInvoking(string methodName) => Host.current.invokes.Any(c => c.target == this && c.method == methodName);
+
 		public static void print(object message) => Debug.Log(message);
 	}
 
