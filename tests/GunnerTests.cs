@@ -7,7 +7,7 @@ using Xunit;
 public class GunnerTests : Play
 {
 	[Fact]
-	public void Job11_GunnersFireBurstsOf15ThenPause()
+	public void GunnersFireBurstsOf15ThenPause()
 	{
 		var gunners = new Func<Transform, MonoBehaviour>[]
 		{
@@ -38,7 +38,7 @@ public class GunnerTests : Play
 	}
 
 	[Fact]
-	public void Job14_SniperFiresInItsBandAimsWhenCloserAndStartOldCameraClearsTheFlags()
+	public void SniperFiresInItsBandAimsWhenCloserAndStartOldCameraClearsTheFlags()
 	{
 		Transform player = null;
 		SniperEnemyAI sniper = null;
@@ -69,7 +69,7 @@ public class GunnerTests : Play
 	}
 
 	[Fact]
-	public void Job15_SoldiersWalkClimbRunAndFire()
+	public void SoldiersWalkClimbRunAndFire()
 	{
 		SoldierAI walker = null;
 		Scene("SoldierAI", () =>

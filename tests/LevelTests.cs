@@ -12,7 +12,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void Job4_HudShowsHealthScoreAndKeepsTheBest()
+	public void HudShowsHealthScoreAndKeepsTheBest()
 	{
 		Load(1);
 		float full = Shown("clockFG").rect.width;
@@ -38,7 +38,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void Job5_PauseStopsTheGameAndItsButtonsResumeRestartAndLeave()
+	public void PauseStopsTheGameAndItsButtonsResumeRestartAndLeave()
 	{
 		Load(1);
 		AudioSource music = Game().GetComponent<AudioSource>();
@@ -77,7 +77,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void Job6_GameOverOffersRestartAndMainMenu()
+	public void GameOverOffersRestartAndMainMenu()
 	{
 		Load(1);
 		GameController.playerHealth = 0;
@@ -95,7 +95,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void Job7_KillOnTheLastEnemyCompletesTheLevel()
+	public void KillOnTheLastEnemyCompletesTheLevel()
 	{
 		Load(1);
 		Game().kill();
@@ -126,7 +126,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void Job8_ABulletDropsAnEnemyAndScores()
+	public void ABulletDropsAnEnemyAndScores()
 	{
 		Load(1);
 		GameObject enemy = GameObject.Find("Enemy1");
@@ -177,7 +177,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void Job16_EnemiesPatrolUntilThePlayerComesNearOrFires()
+	public void EnemiesPatrolUntilThePlayerComesNearOrFires()
 	{
 		Load(1);
 		Transform player = GameObject.Find("Player").transform;

@@ -7,7 +7,7 @@ public class MeleeEnemyTests : Play
 		Vector3.Dot(enemy.transform.TransformDirection(0, 0, 1), (player.position - enemy.transform.position).normalized);
 
 	[Fact]
-	public void Job9_ZombieTurnsToThePlayerWalksAtItAndBites()
+	public void ZombieTurnsToThePlayerWalksAtItAndBites()
 	{
 		Transform player = null;
 		ZombiesAI zombie = null, asleep = null;
@@ -33,7 +33,7 @@ public class MeleeEnemyTests : Play
 	}
 
 	[Fact]
-	public void Job10_MeleeEnemiesChaseAndStrikePlayer1AndRaiseTheBloodOverlay()
+	public void MeleeEnemiesChaseAndStrikePlayer1AndRaiseTheBloodOverlay()
 	{
 		Load(1);
 		StaticEnemyAI enemy = GameObject.Find("Enemy1").GetComponent<StaticEnemyAI>();
@@ -71,7 +71,7 @@ public class MeleeEnemyTests : Play
 	}
 
 	[Fact]
-	public void Job13_SandbagEnemyChasesAndTakes04AHit()
+	public void SandbagEnemyChasesAndTakes04AHit()
 	{
 		PlayerProperties.playerHealth = 100;
 		StaticSandbagEnemyAI enemy = null;

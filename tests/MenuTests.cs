@@ -4,7 +4,7 @@ using Xunit;
 public class MenuTests : Play
 {
 	[Fact]
-	public void Job1_SplashShowsThePictureThenLoadsScene1AfterItsDelay()
+	public void SplashShowsThePictureThenLoadsScene1AfterItsDelay()
 	{
 		Scene("Splash", () => new GameObject("Splash").AddComponent<Splash>().splashTexture = Scenes.Art("splash"));
 		Assert.Equal(new Rect(0, 0, 800, 480).ToString(), Shown("splash").rect.ToString());
@@ -22,7 +22,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void Job2_MusicAndSoundTogglesAreKeptBetweenRuns()
+	public void MusicAndSoundTogglesAreKeptBetweenRuns()
 	{
 		Load(0);
 		Assert.Equal("True", PlayerPrefs.GetString("Music On"));
@@ -46,7 +46,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void Job3_MenuStartsTheGameShowsHelpSharesAndAsksBeforeQuitting()
+	public void MenuStartsTheGameShowsHelpSharesAndAsksBeforeQuitting()
 	{
 		Load(0);
 		Click("help");

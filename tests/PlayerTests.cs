@@ -36,7 +36,7 @@ public class PlayerTests : Play
 	}
 
 	[Fact]
-	public void Job12_EnemyBulletReachingThePlayerDrawsTheDamageTexture()
+	public void EnemyBulletReachingThePlayerDrawsTheDamageTexture()
 	{
 		Scene("Bullet", () =>
 		{
@@ -57,7 +57,7 @@ public class PlayerTests : Play
 	}
 
 	[Fact]
-	public void Job17_PlayerTouchingTheHealthBoxRestoresHealthAndHidesTheBox()
+	public void PlayerTouchingTheHealthBoxRestoresHealthAndHidesTheBox()
 	{
 		WalkIntoHealthBox("Player");
 		Assert.Equal(10000, PlayerProperties.playerHealth);
@@ -65,7 +65,7 @@ public class PlayerTests : Play
 	}
 
 	[Fact]
-	public void Job18_PlayerStartsWithItsCountersBreathesWithTheMovementFlagAndResets()
+	public void PlayerStartsWithItsCountersBreathesWithTheMovementFlagAndResets()
 	{
 		PlayerProperties p = Properties();
 		Assert.Equal(new[] { 30, 0, 0 }, new[] { p.playerAmmos, p.playerArmorPower, p.playerGernadesHave });
@@ -93,7 +93,7 @@ public class PlayerTests : Play
 	}
 
 	[Fact]
-	public void Job19_DamageShowsTheFadingTextureAndStunsMouseLock()
+	public void DamageShowsTheFadingTextureAndStunsMouseLock()
 	{
 		SelfDamageView view = null;
 		Scene("Damage", () =>
@@ -117,7 +117,7 @@ public class PlayerTests : Play
 	}
 
 	[Fact]
-	public void Job20_FullScreenTextureCoversTheScreenAlsoAfterASizeChange()
+	public void FullScreenTextureCoversTheScreenAlsoAfterASizeChange()
 	{
 		GUITexture picture = null;
 		Scene("Picture", () =>
