@@ -28,9 +28,9 @@ public class SelfDamageView : MonoBehaviour
 	
 	virtual public void Damage()
 	{
-		if (GetComponent(typeof(MouseLock)))
+		if (GetComponent<MouseLock>())
 		{
-			((MouseLock) (GetComponent(typeof(MouseLock)))).Stun(10);
+			GetComponent<MouseLock>().Stun(10);
 		}
 		
 		hitalpha = 1;

@@ -209,7 +209,7 @@ public class SniperLayingEnemyAI : MonoBehaviour
 	/// </summary>
 	public void HorizontelCollider()
 	{
-		CapsuleCollider col = gameObject.GetComponent(typeof(CapsuleCollider)) as CapsuleCollider;
+		CapsuleCollider col = gameObject.GetComponent<CapsuleCollider>();
 		col.direction = 2;
 		Vector3 center = col.center;
 		center.x = 0.2f;
@@ -226,7 +226,7 @@ public class SniperLayingEnemyAI : MonoBehaviour
 	/// </summary>
 	public void VerticleCollider()
 	{
-		CapsuleCollider  col = gameObject.GetComponent(typeof(CapsuleCollider)) as CapsuleCollider;
+		CapsuleCollider  col = gameObject.GetComponent<CapsuleCollider>();
 		col.direction = 1;
 		Vector3 center = col.center;
 		center.x = 0.02f;

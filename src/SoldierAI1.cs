@@ -39,11 +39,11 @@ public class SoldierAI1 : MonoBehaviour
         // Save the walking speed so it can be restored after Update sets localSpeed to 0 during an
         // attack.
         tempspeed = localSpeed;
-        (model.GetComponent(typeof(Animation)) as Animation)[(moveAnim).name].wrapMode = WrapMode.Loop;
-        (model.GetComponent(typeof(Animation)) as Animation)[(attackAnim).name].wrapMode = WrapMode.Once;
+        model.GetComponent<Animation>()[moveAnim.name].wrapMode = WrapMode.Loop;
+        model.GetComponent<Animation>()[attackAnim.name].wrapMode = WrapMode.Once;
         // The shared enemy fire sound stays muted for 3 seconds, then EnemySound unmutes it.
         Invoke("EnemySound", 3);
-        ((GameObject.Find("EnemyFireSound").GetComponent(typeof(AudioSource))) as AudioSource).mute = true;
+        GameObject.Find("EnemyFireSound").GetComponent<AudioSource>().mute = true;
     }
     public virtual void Update()
     {
@@ -65,34 +65,34 @@ public class SoldierAI1 : MonoBehaviour
             transform.rotation = targetRot;
             localSpeed = 0;
             Attack();
-            ((GetComponent(typeof(Rigidbody))) as Rigidbody).constraints = RigidbodyConstraints.FreezeAll;
+            GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
         }
         else
         {
-            (model.GetComponent(typeof(Animation)) as Animation)[(attackAnim).name].layer = (-1);
+            model.GetComponent<Animation>()[attackAnim.name].layer = -1;
             localSpeed = tempspeed;
         }
     }
     public virtual void Attack()
     {
-        var obj = default(GameObject);
+        GameObject obj = null;
         // A flame spawns only when no attack or dying animation is playing, so it does not appear
         // while dying or restart mid-attack.
-        if (!((model.GetComponent(typeof(Animation))) as Animation).IsPlaying((attackAnim).name) && !((model.GetComponent(typeof(Animation))) as Animation).IsPlaying("Daying_on_belt") && !((model.GetComponent(typeof(Animation))) as Animation).IsPlaying("MRG_Daying_squat") && !((model.GetComponent(typeof(Animation))) as Animation).IsPlaying("Daying_squat"))
-            obj = UnityEngine.Object.Instantiate(flame, (posGo.transform as Transform).position, (posGo.transform as Transform).rotation) as GameObject;
-        (model.GetComponent(typeof(Animation)) as Animation)[(attackAnim).name].layer = 1;
-        ((model.GetComponent(typeof(Animation))) as Animation).Play((attackAnim).name);
+        if (!model.GetComponent<Animation>().IsPlaying(attackAnim.name) && !model.GetComponent<Animation>().IsPlaying("Daying_on_belt") && !model.GetComponent<Animation>().IsPlaying("MRG_Daying_squat") && !model.GetComponent<Animation>().IsPlaying("Daying_squat"))
+            obj = UnityEngine.Object.Instantiate(flame, posGo.transform.position, posGo.transform.rotation) as GameObject;
+        model.GetComponent<Animation>()[attackAnim.name].layer = 1;
+        model.GetComponent<Animation>().Play(attackAnim.name);
         // When no flame spawned, obj is null and nothing is destroyed. Otherwise the flame lasts
         // 0.07 seconds.
         UnityEngine.Object.Destroy(obj, 0.07f);
-        ((GetComponent(typeof(Animation))) as Animation).CrossFade((idleAnim).name, 0.2f);
-        ((model.GetComponent(typeof(Animation))) as Animation).Stop((idleAnim).name);
-        var targetDir = (checkHitByEnemy.transform as Transform).position - transform.position;
-        var hit = default(RaycastHit);
+        GetComponent<Animation>().CrossFade(idleAnim.name, 0.2f);
+        model.GetComponent<Animation>().Stop(idleAnim.name);
+        var targetDir = checkHitByEnemy.transform.position - transform.position;
+        RaycastHit hit;
         int rand = UnityEngine.Random.Range(0, 5);
         // The line-of-sight ray goes toward the Capsule and counts only a first hit tagged Player.
         // It has no effect beyond debug lines.
-        if (Physics.Raycast(transform.position, targetDir, out hit) && (hit.collider as Collider).tag == "Player")
+        if (Physics.Raycast(transform.position, targetDir, out hit) && hit.collider.tag == "Player")
         {
             Vector3 incomingVec = hit.point - transform.position;
 
@@ -105,7 +105,7 @@ public class SoldierAI1 : MonoBehaviour
     }
     public virtual void EnemySound()
     {
-        ((GameObject.Find("EnemyFireSound").GetComponent(typeof(AudioSource))) as AudioSource).mute = false;
+        GameObject.Find("EnemyFireSound").GetComponent<AudioSource>().mute = false;
     }
     public virtual void Main()
     {

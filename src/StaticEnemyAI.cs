@@ -71,7 +71,7 @@ public class StaticEnemyAI : MonoBehaviour
 		gameObject.GetComponent<Rigidbody>().useGravity = true;
 		tempspeed = localSpeed;
 
-		if (!(bool) _me)
+		if (!_me)
 		{
 			_me = transform;
 		}
