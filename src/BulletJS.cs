@@ -41,7 +41,7 @@ public class BulletJS : MonoBehaviour
             // play the animation and stick on the last frame and clamp it
             objectHit.gameObject.GetComponent<Animation>().Play("fallBack", PlayMode.StopAll);
             // Instantiate an impact effect and destroy the hit object in 2 seconds
-            GameObject gameObject = (GameObject) Instantiate(bloodPrefab, objectHit.transform.position,
+            Instantiate(bloodPrefab, objectHit.transform.position,
                 objectHit.transform.rotation);
             Destroy(objectHit.gameObject, 2f);
             ((GameController) FindObjectOfType(typeof(GameController))).kill();

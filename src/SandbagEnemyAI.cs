@@ -257,8 +257,7 @@ public class SandbagEnemyAI : MonoBehaviour
     }
     public virtual void Spark()
     {
-        GameObject clone;
-        clone = (GameObject)Instantiate(flame, flamePos.transform.position, flamePos.transform.rotation);
+        GameObject clone = (GameObject)Instantiate(flame, flamePos.transform.position, flamePos.transform.rotation);
 
         // This lifetime is far shorter than a frame, so the flash is removed at the end of the
         // frame it spawns in.

@@ -159,8 +159,7 @@ public class SniperEnemyAI : MonoBehaviour
         if ((model.GetComponent<Animation>().IsPlaying("fallBack")) || (model.GetComponent<Animation>().IsPlaying("fallToFace")) || (model.GetComponent<Animation>().IsPlaying("hit1")))
             return;
         model.GetComponent<Animation>().Play(attackAnim.name);
-        GameObject clone;
-        clone = (GameObject)Instantiate(flame, flamePos.transform.position, flamePos.transform.rotation);
+        GameObject clone = (GameObject)Instantiate(flame, flamePos.transform.position, flamePos.transform.rotation);
 
         // The flash object lasts less than a frame and is removed almost as soon as it spawns.
         Destroy(clone, 0.00000007f);
@@ -169,8 +168,6 @@ public class SniperEnemyAI : MonoBehaviour
 
         model.rotation = Quaternion.Slerp(model.rotation, Quaternion.LookRotation(player.position - model.position), Time.deltaTime * 9);
         model.eulerAngles = new Vector3(0, model.eulerAngles.y, 0);
-        // motion is computed but never applied, so the sniper turns without moving.
-        var motion = model.TransformDirection(0, 0, localSpeed);
 
         if (isZombieHit ==false)
         {
@@ -182,7 +179,7 @@ public class SniperEnemyAI : MonoBehaviour
         if(model.GetComponent<Animation>().IsPlaying(attackAnim.name))
         {
             Vector3 dir = (player.position - transform.position);
-            RaycastHit hit1 = new RaycastHit();
+            RaycastHit hit1;
             // The ray starts half a unit above the pivot and points at the player's pivot;
             // whatever it hits first blocks the shot.
             if (Physics.Raycast(transform.position + new Vector3(0, 0.5f, 0), dir, out hit1))
@@ -241,8 +238,7 @@ public class SniperEnemyAI : MonoBehaviour
 
     public virtual void Spark()
     {
-       GameObject clone;
-        clone = (GameObject)Instantiate(flame, flamePos.transform.position, flamePos.transform.rotation);
+       GameObject clone = (GameObject)Instantiate(flame, flamePos.transform.position, flamePos.transform.rotation);
 
         Destroy(clone, 0.00000007f);
         Invoke("Spark", 25);

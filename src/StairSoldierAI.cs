@@ -153,7 +153,6 @@ public class StairSoldierAI : MonoBehaviour {
 		
 		Vector3 dir = checkHitByEnemy.transform.position - transform.position;
 		RaycastHit hit;
-		hit = new RaycastHit();
 		int randomNum = Random.Range (0,5); 
 		
 		// The ray is cast toward checkHitByEnemy, and a hit on the Player tag only draws debug

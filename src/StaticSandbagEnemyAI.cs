@@ -275,8 +275,7 @@ public class StaticSandbagEnemyAI : MonoBehaviour
 	{
 		// Spawns flame at flamePos and then reschedules itself every 25 seconds. flame and
 		// flamePos must be assigned in the inspector.
-		GameObject tempFlame;
-		tempFlame = (GameObject)Instantiate(flame, flamePos.transform.position, flamePos.transform.rotation);
+		GameObject tempFlame = (GameObject)Instantiate(flame, flamePos.transform.position, flamePos.transform.rotation);
         Destroy(tempFlame, 0.00000007f);
         print("Spark");
 		Invoke ("Spark",25);

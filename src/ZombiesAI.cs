@@ -143,7 +143,7 @@ public class ZombiesAI : MonoBehaviour
 			if(model.GetComponent<Animation>().IsPlaying(attackAnim.name))
 			{	
 				Vector3 direction = Camera.main.transform.position - transform.position; 
-				RaycastHit hitInfo = new RaycastHit();									
+				RaycastHit hitInfo;									
 				// The int overload excludes the upper bound, so the result is 0..4 and 0 comes up
 				// one time in five.
 				int ranAttack = UnityEngine.Random.Range(0,5);				
