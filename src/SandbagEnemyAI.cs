@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UnityScript;
 
 [Serializable]
 public class SandbagEnemyAI : MonoBehaviour

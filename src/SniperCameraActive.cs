@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using System.Runtime.Remoting.Contexts;
-using UnityScript;
 
 [Serializable]
 public class SniperCameraActive: MonoBehaviour
