@@ -5,11 +5,6 @@ using UnityEngine;
 public class CodeActivation : MonoBehaviour
 {
 
-	public CodeActivation()
-	{
-
-	}
-
 	public PatrolBehavior patrolScript;
 
 	public StaticEnemyAI AIscript;
