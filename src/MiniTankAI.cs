@@ -21,11 +21,11 @@ public class MiniTankAI : MonoBehaviour {
 	public virtual void Update () {
 		if(!GameController.isPause && !(Vector3.Distance(playerForDist.position, this.transform.position) >= attackDist) && PlayerProperties.playerHealth > 0) {
 			// Target
-			Vector3 pointY = GameObject.Find("Player").transform.position;
+			Vector3 target = GameObject.Find("Player").transform.position;
 			
 			// Looks from the player toward the tank, so the tank's facing is the reverse of the
 			// player direction; turns about 2× deltaTime of the remaining angle per frame.
-			Vector3 targetRotation = Quaternion.Slerp(this.transform.rotation, Quaternion.LookRotation(this.transform.position - pointY), (2) * Time.deltaTime).eulerAngles;
+			Vector3 targetRotation = Quaternion.Slerp(this.transform.rotation, Quaternion.LookRotation(this.transform.position - target), (2) * Time.deltaTime).eulerAngles;
 			// Pins pitch to 270 and roll to 0, keeping only yaw.
 			targetRotation.x = 270; targetRotation.z = 0;
 			this.transform.rotation = Quaternion.Euler(targetRotation);

@@ -110,7 +110,7 @@ public class SandbagEnemyAI : MonoBehaviour
                 if (Vector3.Distance(playerForDist.position, enemyForDist.position) <= enemyActivationDistance)
                 {
                     // With OR the condition is true unless all the dying clips play at once, so in
-                    // practice this branch nearly always runs. The check on line 114 then
+                    // practice this branch nearly always runs. The next check then
                     // refreezes the body whenever any dying clip is playing.
                     if ((model.GetComponent<Animation>().IsPlaying("Daying_on_belt") ==false) || (model.GetComponent<Animation>().IsPlaying("Daying_on_back") ==false) || (model.GetComponent<Animation>().IsPlaying("MG_Die_on_back") ==false) || (model.GetComponent<Animation>().IsPlaying("MG_Die_on_back") ==false))
                         GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezeRotationX;

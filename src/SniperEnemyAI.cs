@@ -178,13 +178,13 @@ public class SniperEnemyAI : MonoBehaviour
         if(model.GetComponent<Animation>().IsPlaying(attackAnim.name))
         {
             Vector3 dir = (player.position - transform.position);
-            RaycastHit hit1;
+            RaycastHit hit;
             // The ray starts half a unit above the pivot and points at the player's pivot;
             // whatever it hits first blocks the shot.
-            if (Physics.Raycast(transform.position + new Vector3(0, 0.5f, 0), dir, out hit1))
+            if (Physics.Raycast(transform.position + new Vector3(0, 0.5f, 0), dir, out hit))
             {
                 // One shot every fireRate seconds, whatever the frame rate.
-                if (hit1.collider.tag == "Player1" && Time.time > nextFire)
+                if (hit.collider.tag == "Player1" && Time.time > nextFire)
                 {
                     GameController.playerHealth -= 0.3f;
                     nextFire = Time.time + fireRate;
@@ -192,13 +192,13 @@ public class SniperEnemyAI : MonoBehaviour
                 // Set on any hit at all, whether or not the player was struck.
                 isZombieHitPlayer = true;
 
-                Vector3 incomming = hit1.point - transform.position;
+                Vector3 incomming = hit.point - transform.position;
                 // Calculate the reflection direction along the plane's normal.
-                Vector3 reflected = Vector3.Reflect(incomming, hit1.normal);
+                Vector3 reflected = Vector3.Reflect(incomming, hit.normal);
                 // Draw a line from the point of impact to the hit.
-                UnityEngine.Debug.DrawLine(transform.position, hit1.point, Color.red);
+                UnityEngine.Debug.DrawLine(transform.position, hit.point, Color.red);
                 // Draw another line in the direction the bullet would have travelled if not reflected.
-                UnityEngine.Debug.DrawRay(hit1.point, reflected, Color.green);
+                UnityEngine.Debug.DrawRay(hit.point, reflected, Color.green);
 
                 if (isZombieHit ==false)
                 {

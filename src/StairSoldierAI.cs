@@ -136,15 +136,15 @@ public class StairSoldierAI : MonoBehaviour {
 
 
 	public virtual void Attack () {		
-		GameObject flame2 = null;
+		GameObject flameClone = null;
 		// The muzzle flash spawns only when the attack clip is not already playing and no death
-		// clip is playing. Otherwise flame2 stays null.
+		// clip is playing. Otherwise flameClone stays null.
 		if(!model.GetComponent<Animation>().IsPlaying(attackAnim.name) &&  !model.GetComponent<Animation>().IsPlaying("Daying_on_back") && !model.GetComponent<Animation>().IsPlaying("Daying_lying") && !model.GetComponent<Animation>().IsPlaying("Daying_squat"))
-			flame2 = (GameObject)Instantiate (flame,posGo.transform.position, posGo.transform.rotation);
+			flameClone = (GameObject)Instantiate (flame,posGo.transform.position, posGo.transform.rotation);
 		model.GetComponent<Animation>()[attackAnim.name].layer = 1;
 		model.GetComponent<Animation>().Play(attackAnim.name);
 		// The flash lives for 0.07 seconds.
-		Destroy (flame2, 0.07f);
+		Destroy (flameClone, 0.07f);
 		
 		GetComponent<Animation>().CrossFade (idleAnim.name, 0.2f);
 		
@@ -161,10 +161,10 @@ public class StairSoldierAI : MonoBehaviour {
 		{
 			if(hit.collider.tag == "Player")
 			{
-				Vector3 whereAreLookingAt = hit.point - transform.position;
-				Vector3 doubleWhereAreLookingAt = Vector3.Reflect(whereAreLookingAt, hit.normal);				
+				Vector3 incomingVec = hit.point - transform.position;
+				Vector3 reflectVec = Vector3.Reflect(incomingVec, hit.normal);				
 				Debug.DrawLine (transform.position, hit.point, Color.red);
-				Debug.DrawRay(hit.point, doubleWhereAreLookingAt, Color.green);
+				Debug.DrawRay(hit.point, reflectVec, Color.green);
 			}
 		}
 

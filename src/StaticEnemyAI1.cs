@@ -230,8 +230,8 @@ public class StaticEnemyAI1 : MonoBehaviour {
 	{
 		// The integer Random.Range excludes its upper bound, so this yields only 0 or 1, one per
 		// attack clip.
-		int test = Random.Range(0,2);
-		if(test == 0)
+		int random = Random.Range(0,2);
+		if(random == 0)
 			GetComponent<AudioSource> ().PlayOneShot(zombieAttack1,2);						
 		else
 			GetComponent<AudioSource> ().PlayOneShot(zombieAttack2,2);
@@ -248,8 +248,8 @@ public class StaticEnemyAI1 : MonoBehaviour {
 	public virtual void Spark()
 	{
 		
-		GameObject flame2 = (GameObject)Instantiate(flame, flamePos.transform.position, flamePos.transform.rotation);
-		Destroy(flame2,0.00000007f);
+		GameObject flameClone = (GameObject)Instantiate(flame, flamePos.transform.position, flamePos.transform.rotation);
+		Destroy(flameClone,0.00000007f);
 		print("Spark");
 		Invoke ("Spark", 25);
 	}
