@@ -99,7 +99,7 @@ public class SniperLayingEnemyAI : MonoBehaviour
 
 			if(model.transform.GetComponent<Animation>().IsPlaying(dyingOnBackAnim.name) || model.transform.GetComponent<Animation>().IsPlaying(dyingOnBeltAnim.name))
 			{
-				GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;;
+				GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
 				// Clears the shared blood overlay flag while this enemy is dying.
 				MIniTanksBulletCollision.isDrawBloodTexture=false;
 			}

@@ -262,7 +262,7 @@ public class StaticEnemyAI1 : MonoBehaviour {
 		
 		GameObject go = new GameObject("One shot audio");
 		go.transform.position = position;
-		AudioSource source = (AudioSource)go.AddComponent (typeof(AudioSource));
+		AudioSource source = go.AddComponent<AudioSource>();
 		source.clip = clip;
 		source.volume = volume;
 		source.minDistance = 20;	
