@@ -136,15 +136,15 @@ public class StairSoldierAI : MonoBehaviour {
 
 
 	public virtual void Attack () {		
-		GameObject flameClone = null;
+		GameObject cloneFlame = null;
 		// The muzzle flash spawns only when the attack clip is not already playing and no death
-		// clip is playing. Otherwise flameClone stays null.
+		// clip is playing. Otherwise cloneFlame stays null.
 		if(!model.GetComponent<Animation>().IsPlaying(attackAnim.name) &&  !model.GetComponent<Animation>().IsPlaying("Daying_on_back") && !model.GetComponent<Animation>().IsPlaying("Daying_lying") && !model.GetComponent<Animation>().IsPlaying("Daying_squat"))
-			flameClone = (GameObject)Instantiate (flame,posGo.transform.position, posGo.transform.rotation);
+			cloneFlame = (GameObject)Instantiate (flame,posGo.transform.position, posGo.transform.rotation);
 		model.GetComponent<Animation>()[attackAnim.name].layer = 1;
 		model.GetComponent<Animation>().Play(attackAnim.name);
 		// The flash lives for 0.07 seconds.
-		Destroy (flameClone, 0.07f);
+		Destroy (cloneFlame, 0.07f);
 		
 		GetComponent<Animation>().CrossFade (idleAnim.name, 0.2f);
 		

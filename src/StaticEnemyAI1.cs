@@ -248,8 +248,8 @@ public class StaticEnemyAI1 : MonoBehaviour {
 	public virtual void Spark()
 	{
 		
-		GameObject flameClone = (GameObject)Instantiate(flame, flamePos.transform.position, flamePos.transform.rotation);
-		Destroy(flameClone,0.00000007f);
+		GameObject cloneFlame = (GameObject)Instantiate(flame, flamePos.transform.position, flamePos.transform.rotation);
+		Destroy(cloneFlame,0.00000007f);
 		print("Spark");
 		Invoke ("Spark", 25);
 	}
